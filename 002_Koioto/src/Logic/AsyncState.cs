@@ -1,0 +1,11 @@
+namespace Koioto.Logic;
+
+/// <summary>
+/// Progress of background loading work.
+/// </summary>
+public enum AsyncState
+{
+	Loading,
+	Failed,
+	Completed
+}

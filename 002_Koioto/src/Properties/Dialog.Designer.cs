@@ -1,0 +1,140 @@
+namespace Koioto.Properties {
+    /// <summary>
+    ///   厳密に型指定されたリソース クラスなどを使用して、ローカライズされた文字列などを検索するためのクラス。
+    /// </summary>
+    // このクラスは StronglyTypedResourceBuilder クラスが ResGen
+    // または Visual Studio のようなツールを使用して自動生成されました。
+    // メンバーを追加または削除するには、.ResX ファイルを編集して、/str オプションと共に
+    // ResGen を実行し直すか、または VS プロジェクトをビルドし直します。
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Dialog {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Dialog() {
+        }
+        
+        /// <summary>
+        ///   このクラスで使用されているキャッシュされた ResourceManager インスタンスを返します。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Koioto.Properties.Dialog", typeof(Dialog).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   厳密に型指定されたこのリソース クラスを使用して、すべての検索リソースの現在のスレッドの CurrentUICulture
+        ///   プロパティをオーバーライドします。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string Direct3D_Lead {
+            get {
+                return ResourceManager.GetString("Direct3D_Lead", resourceCulture);
+            }
+        }
+        
+        internal static string Direct3D_Text {
+            get {
+                return ResourceManager.GetString("Direct3D_Text", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Collapsed {
+            get {
+                return ResourceManager.GetString("Error_Collapsed", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Expanded {
+            get {
+                return ResourceManager.GetString("Error_Expanded", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Footer {
+            get {
+                return ResourceManager.GetString("Error_Footer", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Lead {
+            get {
+                return ResourceManager.GetString("Error_Lead", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Text {
+            get {
+                return ResourceManager.GetString("Error_Text", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Cancel {
+            get {
+                return ResourceManager.GetString("PluginTrust_Cancel", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Cancel_Desc {
+            get {
+                return ResourceManager.GetString("PluginTrust_Cancel_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Lead {
+            get {
+                return ResourceManager.GetString("PluginTrust_Lead", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_No {
+            get {
+                return ResourceManager.GetString("PluginTrust_No", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_No_Desc {
+            get {
+                return ResourceManager.GetString("PluginTrust_No_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Text {
+            get {
+                return ResourceManager.GetString("PluginTrust_Text", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Yes {
+            get {
+                return ResourceManager.GetString("PluginTrust_Yes", resourceCulture);
+            }
+        }
+        
+        internal static string PluginTrust_Yes_Desc {
+            get {
+                return ResourceManager.GetString("PluginTrust_Yes_Desc", resourceCulture);
+            }
+        }
+    }
+}
