@@ -26,13 +26,13 @@ namespace Koioto.Plugin
         /// </summary>
         /// <param name="filePath">tjaファイル</param>
         /// <returns>譜面詳細</returns>
-        ChartInfo GetChartInfo(string filePath);
+        ChartMetadata GetChartInfo(string filePath);
 
         /// <summary>
         /// 選択できるコンテンツ情報を取得します
         /// </summary>
         /// <param name="filePath">tjaファイル</param>
         /// <returns>選択でき得るコンテンツ</returns>
-        Infomationable GetSelectable(string filePath);
+        SongSelectMetadata GetSelectable(string filePath);
     }
 }

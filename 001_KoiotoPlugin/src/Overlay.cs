@@ -57,7 +57,7 @@ namespace Koioto.Plugin
         /// <param name="playable">読み込んだ譜面</param>
         /// <param name="chartInfo">譜面情報</param>
         /// <param name="playLogs">過去プレイログ</param>
-        public virtual void OnSelectedSong(Playable[] playable, ChartInfo chartInfo, PlayLog[] playLogs) { }
+        public virtual void OnSelectedSong(Playable[] playable, ChartMetadata chartInfo, PlayLog[] playLogs) { }
 
         /// <summary>
         /// ノートを叩いた時に実行されるものです
