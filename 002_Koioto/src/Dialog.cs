@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using KoiotoPlugin;
+using Koioto.Plugin;
 using Koioto.Properties;
 
 namespace Koioto
@@ -13,11 +13,11 @@ namespace Koioto
     {
         internal static DialogResult PluginTrust(KoiotoPluginInfo info)
         {
-            var yes = new TaskDialogCommandLinkButton(Koioto.Properties.Dialog.PluginTrust_Yes, Koioto.Properties.Dialog.PluginTrust_Yes_Desc);
-            var no = new TaskDialogCommandLinkButton(Koioto.Properties.Dialog.PluginTrust_No, Koioto.Properties.Dialog.PluginTrust_No_Desc);
-            var cancel = new TaskDialogCommandLinkButton(Koioto.Properties.Dialog.PluginTrust_Cancel, Koioto.Properties.Dialog.PluginTrust_Cancel_Desc);
+            var yes = new TaskDialogCommandLinkButton(global::Koioto.Properties.Dialog.PluginTrust_Yes, global::Koioto.Properties.Dialog.PluginTrust_Yes_Desc);
+            var no = new TaskDialogCommandLinkButton(global::Koioto.Properties.Dialog.PluginTrust_No, global::Koioto.Properties.Dialog.PluginTrust_No_Desc);
+            var cancel = new TaskDialogCommandLinkButton(global::Koioto.Properties.Dialog.PluginTrust_Cancel, global::Koioto.Properties.Dialog.PluginTrust_Cancel_Desc);
 
-            var page = new TaskDialogPage() { Caption = GetCaption(), Heading = string.Format(Koioto.Properties.Dialog.PluginTrust_Lead, info.ClassName), Text = Koioto.Properties.Dialog.PluginTrust_Text };
+            var page = new TaskDialogPage() { Caption = GetCaption(), Heading = string.Format(global::Koioto.Properties.Dialog.PluginTrust_Lead, info.ClassName), Text = global::Koioto.Properties.Dialog.PluginTrust_Text };
 
             page.Buttons.Add(yes);
             page.Buttons.Add(no);
@@ -40,8 +40,8 @@ namespace Koioto
             TaskDialogPage page = new TaskDialogPage()
             {
                 Caption = GetCaption(),
-                Heading = Koioto.Properties.Dialog.Error_Lead,
-                Text = Koioto.Properties.Dialog.Error_Text,
+                Heading = global::Koioto.Properties.Dialog.Error_Lead,
+                Text = global::Koioto.Properties.Dialog.Error_Text,
                 AllowCancel = false,
                 Icon = TaskDialogIcon.Error,
             };
@@ -50,13 +50,13 @@ namespace Koioto
             // the main text.
             page.Expander = new TaskDialogExpander()
             {
-                CollapsedButtonText = Koioto.Properties.Dialog.Error_Collapsed,
-                ExpandedButtonText = Koioto.Properties.Dialog.Error_Expanded,
+                CollapsedButtonText = global::Koioto.Properties.Dialog.Error_Collapsed,
+                ExpandedButtonText = global::Koioto.Properties.Dialog.Error_Expanded,
                 Text = string.Format("{0}\r\n", e.ToString()),
                 Position = TaskDialogExpanderPosition.AfterText
             };
 
-            page.Footnote = new TaskDialogFootnote() { Text = Koioto.Properties.Dialog.Error_Footer, Icon = TaskDialogIcon.Information };
+            page.Footnote = new TaskDialogFootnote() { Text = global::Koioto.Properties.Dialog.Error_Footer, Icon = TaskDialogIcon.Information };
 
             // OK is the only button, and AllowCancel is off, so OK is the way to close the page.
             page.Buttons.Add(TaskDialogButton.OK);
@@ -69,8 +69,8 @@ namespace Koioto
             TaskDialogPage page = new TaskDialogPage()
             {
                 Caption = GetCaption(),
-                Heading = Koioto.Properties.Dialog.Direct3D_Lead,
-                Text = Koioto.Properties.Dialog.Direct3D_Text,
+                Heading = global::Koioto.Properties.Dialog.Direct3D_Lead,
+                Text = global::Koioto.Properties.Dialog.Direct3D_Text,
                 AllowCancel = false,
                 Icon = TaskDialogIcon.Warning,
             };

@@ -45,7 +45,7 @@ namespace Koioto
             return fileReadable?.GetChartInfo(filePath);
         }
 
-        internal Playable?[] GetPlayables(string extension, string filePath, FileReader.Courses[] courses)
+        internal Playable?[] GetPlayables(string extension, string filePath, Support.FileReader.Courses[] courses)
         {
             var fileReadable = GetFileReadable(extension);
 
@@ -75,8 +75,8 @@ namespace Koioto
                 }
                 catch (Exception e)
                 {
-                    NotificationManager.AddNotification(new Notification(Common.KoiotoSystem, string.Format(Message.CannotLoadInfomationable, Path.GetFileNameWithoutExtension(filePath), fileReadable.Name)));
-                    Tracer.Error(string.Format(Message.CannotLoadInfomationable, Path.GetFileNameWithoutExtension(filePath), fileReadable.Name)).Error(e.ToString());
+                    Koioto.NotificationManager.AddNotification(new Notification(Common.KoiotoSystem, string.Format(Message.CannotLoadInfomationable, Path.GetFileNameWithoutExtension(filePath), fileReadable.Name)));
+                    Koioto.Tracer.Error(string.Format(Message.CannotLoadInfomationable, Path.GetFileNameWithoutExtension(filePath), fileReadable.Name)).Error(e.ToString());
                     return null;
                 }
             }

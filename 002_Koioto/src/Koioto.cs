@@ -21,6 +21,7 @@ using NPath = System.IO.Path;
 using _Koioto = Koioto.Properties.Common;
 using _Message = Koioto.Properties.Message;
 using DateTime = System.DateTime;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Koioto
 {
@@ -33,7 +34,7 @@ namespace Koioto
     {
         public static string[] Args { get; private set; }
 		public static SelectableSong NowSong { get; internal set; }
-        public static FileReader.Courses[] NowSongCourse { get; internal set; }
+        public static Support.FileReader.Courses[] NowSongCourse { get; internal set; }
         public static Playable NowPlayer { get; private set; }
         public static FontFamily SystemFont { get { return new FontFamily(Settings.Font); } }
         public static SystemSound SystemSound { get; private set; }
@@ -86,8 +87,8 @@ namespace Koioto
             SoundManager.ChangeVolume(Settings.VoiceVolume, SoundType.Voice);
             SoundManager.ChangeVolume(Settings.MovieVolume, SoundType.Movie);
 
-            // Bridge receives SystemSound here while it is still unassigned; SystemSound is only
-            // created further down.
+            // SystemSound is still unassigned here: it loads its sounds through Bridge, so it is
+            // created further down and handed to Bridge then.
             Bridge.Init(Assembly.GetExecutingAssembly(), Settings, CommonAssets, SystemSound, NotificationManager, SoundManager);
 
             // Each run logs to its own file, named from the start time, e.g.
@@ -170,6 +171,7 @@ namespace Koioto
             
             Tracer.Info("Koioto システムの初期化開始").Indent();
             SystemSound = new SystemSound();
+            Bridge.SystemSound = SystemSound;
             Tracer.Info("システムサウンドの初期化……完了");
             Scene = new();
             Tracer.Info("シーンマネージャーの初期化……完了").UnIndent().Info("Koioto システムの初期化終了");

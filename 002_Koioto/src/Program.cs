@@ -10,7 +10,7 @@ using Koioto.Scene.Player;
 using Koioto.Plugin;
 using System.Runtime.CompilerServices;
 
-using OrderByNatural;
+using Talsadex.Text;
 
 using NFile = System.IO.File;
 using NDirectory = System.IO.Directory;
@@ -54,9 +54,10 @@ namespace Koioto
             catch (Exception e)
             {
                 // Tracer is created partway through Init; an exception thrown before that point
-                // would leave it null here and in the finally block.
+                // leaves it null, so the log is skipped here and in the finally block and only the
+                // dialog reports the error.
                 Koioto.Tracer
-                    .Error($"Koioto で例外が発生しました:")
+                    ?.Error($"Koioto で例外が発生しました:")
                     .Indent()
                         .Error($"例外: {e.Message}")
                         .Error($"例外 スタックトレース")
@@ -70,9 +71,9 @@ namespace Koioto
             }
             finally
             {
-                Koioto.Tracer.Info("システムを終了しました。").Info("Thank you for playing!");
-                Koioto.Tracer.Flush();
-                Koioto.Tracer.End();
+                Koioto.Tracer?.Info("システムを終了しました。").Info("Thank you for playing!");
+                Koioto.Tracer?.Flush();
+                Koioto.Tracer?.End();
                 // Runs after the tracer has ended, so this run's log file is already closed.
                 KeepOnlyLatestLog.Remove();
             }

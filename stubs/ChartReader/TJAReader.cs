@@ -87,8 +87,9 @@ public class TJAReader : IChartReadable
 
         var header = new Dictionary<string, string>();
         var courses = new Dictionary<Courses, Course>();
-        // A chart without COURSE is an Oni chart.
+        // A chart without COURSE is an Oni chart; LEVEL and BALLOON written before any COURSE hold for every course.
         var course = new Course { Kind = Courses.Inner };
+        var common = course;
         List<string> lines = null;
         foreach (var raw in text.Split('\n'))
         {
@@ -114,7 +115,7 @@ public class TJAReader : IChartReadable
                 {
                     case "COURSE":
                         var kind = CourseOf(value);
-                        course = kind != null && courses.TryGetValue(kind.Value, out var c) ? c : new Course { Kind = kind };
+                        course = kind != null && courses.TryGetValue(kind.Value, out var c) ? c : new Course { Kind = kind, Level = common.Level, Balloons = common.Balloons };
                         break;
                     case "LEVEL":
                         course.Level = (int)Number(value);

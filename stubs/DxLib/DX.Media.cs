@@ -73,9 +73,13 @@ public static partial class DX
         return 0;
     }
 
+    // DxLib on Windows takes paths written with '\'; this machine's file system needs its own separator.
+    private static string LocalPath(string fileName) => fileName.Replace('\\', Path.DirectorySeparatorChar);
+
     // An image gets the size in its header, another existing file (a movie) an unknown size of 0 x 0.
     public static int LoadGraph(string fileName)
     {
+        fileName = LocalPath(fileName);
         if (!File.Exists(fileName)) return -1;
         var size = Size.Empty;
         try
@@ -145,6 +149,7 @@ public static partial class DX
     // A WAV file gets its length and sample rate from its header; other formats play until stopped.
     public static int LoadSoundMem(string fileName)
     {
+        fileName = LocalPath(fileName);
         if (!File.Exists(fileName)) return -1;
         var sound = new Sound { BaseFrequency = 44100 };
         using var r = new BinaryReader(File.OpenRead(fileName));

@@ -51,7 +51,8 @@ public static class Util
     /// </summary>
     public static Texture[] GetTexturesFromDirectory(string directory, string searchPattern)
     {
-        return [.. Directory.GetFiles(directory, searchPattern)
+        // テーマのパスは Windows の区切り文字 '\' で書かれているので、この環境の区切り文字に直す。
+        return [.. Directory.GetFiles(directory.Replace('\\', Path.DirectorySeparatorChar), searchPattern)
             .OrderBy(f => f.Length).ThenBy(f => f, StringComparer.Ordinal)
             .Select(f => new Texture(f))];
     }

@@ -2,8 +2,8 @@ namespace Koioto.Logic {
     using System.Drawing;
     using System.Windows.Forms;
     using Amaoto;
-    using Koioto.Support;
-    using Koioto.Theme;
+    using static global::Koioto.Koioto;
+    using global::Koioto.Theme;
     using DxLibDLL;
 
     /// <summary>
@@ -24,7 +24,7 @@ namespace Koioto.Logic {
             var (screenW, screenH) = GetScreenSize();
             var display = Screen.FromPoint(new Point(nowPosX, nowPosY));
             var currentRatio = GetAspectRatio(screenW, screenH);
-            var koiotoRatio = GetAspectRatio(General.Width, General.Height);
+            var koiotoRatio = GetAspectRatio(Theme.General.Width, Theme.General.Height);
 
             // Ratios are reduced, so a 1920x1080 screen and a 1280x720 game both give (16, 9) and
             // the game fills the screen.
@@ -36,7 +36,7 @@ namespace Koioto.Logic {
                 // with a 1920x1080 game gives 1280x720.
                 var (max_w, max_h) = GetMaximumSize(
                     new Size(screenW, screenH),
-                    new Size(General.Width, General.Height)
+                    new Size(Theme.General.Width, Theme.General.Height)
                 );
 
                 DX.SetWindowSize(max_w, max_h);
@@ -47,7 +47,7 @@ namespace Koioto.Logic {
             }
 
             _ = Tracer.Info("フルスクリーンモード切り替え開始").Indent() // 開始
-            .Info($"Koioto のサイズ: {General.Width}x{General.Height}")
+            .Info($"Koioto のサイズ: {Theme.General.Width}x{Theme.General.Height}")
             .Info($"使用する画面: {display}")
             .UnIndent().Info("フルスクリーンモード切り替え終了").Flush(); // 終了
 
@@ -69,8 +69,8 @@ namespace Koioto.Logic {
             DX.SetUseDisplayIndex(-1);
 
             // 「設定されたウィンドウサイズをもとに、一番矩形に近いサイズ」を取得
-            double radio = 1d * Settings.WindowHeight / General.Height;
-            double width = General.Width * radio;
+            double radio = 1d * Settings.WindowHeight / Theme.General.Height;
+            double width = Theme.General.Width * radio;
 
             DX.SetWindowSize((int)width, Settings.WindowHeight);
             // Centres the window on whichever monitor held the old window centre or the mouse.
@@ -79,7 +79,7 @@ namespace Koioto.Logic {
                 display.Bounds.Y + (display.Bounds.Height - Settings.WindowHeight) / 2);
 
             _ = Tracer.Info("ウィンドウモード切り替え開始").Indent() // 開始
-                .Info($"Koioto のサイズ: {General.Width}x{General.Height}")
+                .Info($"Koioto のサイズ: {Theme.General.Width}x{Theme.General.Height}")
                 .Info($"使用する画面: {display}")
                 .UnIndent().Info("ウィンドウモード切り替え終了").Flush(); // 終了
             IsFullScreen = false;

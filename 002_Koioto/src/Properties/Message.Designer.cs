@@ -107,6 +107,12 @@ namespace Koioto.Properties {
             }
         }
         
+        internal static string Screenshot {
+            get {
+                return ResourceManager.GetString("Screenshot", resourceCulture);
+            }
+        }
+        
         internal static string SwitchAutoPlay {
             get {
                 return ResourceManager.GetString("SwitchAutoPlay", resourceCulture);

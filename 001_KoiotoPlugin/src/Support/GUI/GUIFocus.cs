@@ -47,18 +47,23 @@ public class GUIFocus
     {
         if (Focused == null) return;
         var (x, y) = GetCenter(Focused);
-        // 向きに沿った距離が正の部品から、横へのずれを重く見て選ぶ。
+        // 向きに沿った距離が正の部品から、同じ行 (列) に重なるものを先に、横へのずれを重く見て選ぶ。
         var next = GetFocusables(Root)
             .Select(p => (Part: p, Center: GetCenter(p)))
             .Select(p => (p.Part, Along: (p.Center.X - x) * dx + (p.Center.Y - y) * dy, Across: Math.Abs((p.Center.X - x) * dy + (p.Center.Y - y) * dx)))
             .Where(p => p.Along > 0)
-            .OrderBy(p => p.Along + p.Across * 2)
+            .OrderBy(p => Overlaps(p.Part, Focused, dx != 0) ? 0 : 1)
+            .ThenBy(p => p.Along + p.Across * 2)
             .Select(p => p.Part)
             .FirstOrDefault();
         if (next == null) return;
         Focused = next;
         Bridge.SystemSound?.Select?.Play(true);
     }
+
+    private static bool Overlaps(DrawPart a, DrawPart b, bool vertically) => vertically
+        ? a.AbsoluteY < b.AbsoluteY + b.Height && b.AbsoluteY < a.AbsoluteY + a.Height
+        : a.AbsoluteX < b.AbsoluteX + b.Width && b.AbsoluteX < a.AbsoluteX + a.Width;
 
     private static (int X, int Y) GetCenter(DrawPart part) => (part.AbsoluteX + part.Width / 2, part.AbsoluteY + part.Height / 2);
 

@@ -5,10 +5,7 @@ using Koioto.Support;
 using Koioto.Support.FileReader;
 using Koioto.Support.Log;
 using System.Collections.Generic;
-using static DxLibWDotNet.DX;
-using static Koioto.Settings;
-using static Koioto.Player;
-using static Koioto.OverlayPlugin;
+using static DxLibDLL.DX;
 using Notes = Koioto.Support.FileReader.Notes;
 using static Koioto.Support.Extensions;
 using static Koioto.Support.Util;
@@ -16,7 +13,7 @@ using static Koioto.Support.Util;
 namespace Koioto.Logic.Player;
 
 using static SystemSound;
-using Player = Koioto.Player;
+using static global::Koioto.Koioto;
 
 public static class Playing
 {
@@ -69,30 +66,30 @@ public static class Playing
 							NotesLogic.HitNote(chipPlayer, true);
 							NotesLogic.JudgeThenSetDiffTime(chipPlayer, chipPlayer.Time, true);
 
-							PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(chipPlayer);
+							Player.PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(chipPlayer);
 							ProcessCombo(i, currentSectionPlayer, chipPlayer);
 
-							PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(Judge.Perfect);
+							Player.PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(Judge.Perfect);
 
-							foreach(KoiotoPlugin plugin in Plugins)
-								plugin.OnChangedMainScore(PlayLogs[i].TotalMainScore, i);
+							foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
+								plugin.OnChangedMainScore(Player.PlayLogs[i].TotalMainScore, i);
 
 						}
 						if(chipPlayer.NoteType is Notes.Don or Notes.DonBig)
 						{
-							Don.SetNextPan(PlayerTaikoSEPanning.GetPlayer(i));
-							Don.SetNextSpeed(PlayerTaikoSESpeed.GetPlayer(i));
+							Don.SetNextPan(Settings.PlayerTaikoSEPanning.GetPlayer(i));
+							Don.SetNextSpeed(Settings.PlayerTaikoSESpeed.GetPlayer(i));
 							Don.Play(true);
 							FlashTaikoAndLaneThenInverseHnad(i, true);
 						}
 						else if(chipPlayer.NoteType is Notes.Ka or Notes.KaBig)
 						{
-							Ka.SetNextPan(PlayerTaikoSEPanning.GetPlayer(i));
-							Ka.SetNextSpeed(PlayerTaikoSESpeed.GetPlayer(i));
+							Ka.SetNextPan(Settings.PlayerTaikoSEPanning.GetPlayer(i));
+							Ka.SetNextSpeed(Settings.PlayerTaikoSESpeed.GetPlayer(i));
 							Ka.Play(true);
 							FlashTaikoAndLaneThenInverseHnad(i, false);
 						}
-						foreach(KoiotoPlugin plugin in Plugins)
+						foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 							plugin.OnHitNote(chipPlayer, i);
 					}
 
@@ -124,13 +121,13 @@ public static class Playing
 				{
 					if(states[j].Item1)
 					{
-						Don.SetNextPan(PlayerTaikoSEPanning.GetPlayer(i));
-						Don.SetNextSpeed(PlayerTaikoSESpeed.GetPlayer(i));
+						Don.SetNextPan(Settings.PlayerTaikoSEPanning.GetPlayer(i));
+						Don.SetNextSpeed(Settings.PlayerTaikoSESpeed.GetPlayer(i));
 						Don.Play(true);
 
 						// While Scroller is set, presses only play sound and flash; nothing is
 						// judged or scored.
-						if(Scroller is null)
+						if(Player.Scroller is null)
 						{
 							// An active roll takes every hit, so no normal note is judged until
 							// the roll ends.
@@ -150,15 +147,15 @@ public static class Playing
 									Judge judge = NotesLogic.JudgeThenSetDiffTime(judgableChip, counter.Value);
 									NotesLogic.HitNote(judgableChip, true);
 
-									PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(judgableChip);
+									Player.PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(judgableChip);
 									ProcessCombo(i, currentSectionPlayer, judgableChip);
-									PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(judge);
+									Player.PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(judge);
 
-									foreach(KoiotoPlugin plugin in Plugins)
+									foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 										plugin.OnHitNote(judgableChip, i);
 
-									foreach(KoiotoPlugin plugin in Plugins)
-										plugin.OnChangedMainScore(PlayLogs[i].TotalMainScore, i);
+									foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
+										plugin.OnChangedMainScore(Player.PlayLogs[i].TotalMainScore, i);
 
 									// Only hits judged better than Excellent add the hit flash on
 									// the lane.
@@ -173,11 +170,11 @@ public static class Playing
 				{
 					if(states[j].Item1)
 					{
-						Ka.SetNextPan(PlayerTaikoSEPanning.GetPlayer(i));
-						Ka.SetNextSpeed(PlayerTaikoSESpeed.GetPlayer(i));
+						Ka.SetNextPan(Settings.PlayerTaikoSEPanning.GetPlayer(i));
+						Ka.SetNextSpeed(Settings.PlayerTaikoSESpeed.GetPlayer(i));
 						Ka.Play(true);
 
-						if(Scroller is null)
+						if(Player.Scroller is null)
 						{
 							if(Player.Notes.RollingChip[i] is not null)
 							{
@@ -201,15 +198,15 @@ public static class Playing
 
 									NotesLogic.HitNote(judgableChip, true);
 
-									PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(judgableChip);
+									Player.PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(judgableChip);
 									ProcessCombo(i, currentSectionPlayer, judgableChip);
-									PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(judge);
+									Player.PlayLogs[i].ScoreLogs[currentSectionPlayer].AddMainScore(judge);
 
-									foreach(KoiotoPlugin plugin in Plugins)
+									foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 										plugin.OnHitNote(judgableChip, i);
 
-									foreach(KoiotoPlugin plugin in Plugins)
-										plugin.OnChangedMainScore(PlayLogs[i].TotalMainScore, i);
+									foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
+										plugin.OnChangedMainScore(Player.PlayLogs[i].TotalMainScore, i);
 
 									if(judge < Judge.Excellent)
 										Player.LaneFlash.AddHitFlash(i);
@@ -242,8 +239,8 @@ public static class Playing
 			if((Counter?)sender == RollCounter[i])
 				if(Player.Notes.RollingChip[i] is not null)
 				{
-					Don.SetNextPan(PlayerTaikoSEPanning.GetPlayer(i));
-					Don.SetNextSpeed(PlayerTaikoSESpeed.GetPlayer(i));
+					Don.SetNextPan(Settings.PlayerTaikoSEPanning.GetPlayer(i));
+					Don.SetNextSpeed(Settings.PlayerTaikoSESpeed.GetPlayer(i));
 					Don.Play(true);
 
 					FlashTaikoAndLaneThenInverseHnad(i, true);
@@ -260,12 +257,12 @@ public static class Playing
 	{
 		if(isDon)
 		{
-			Player.MiniTaiko.AddFlash(player, UsingRightHand[player] ? PlayingKeys.GetPlayer(player).RightDon : PlayingKeys.GetPlayer(player).LeftDon);
+			Player.MiniTaiko.AddFlash(player, UsingRightHand[player] ? Settings.PlayingKeys.GetPlayer(player).RightDon : Settings.PlayingKeys.GetPlayer(player).LeftDon);
 			Player.LaneFlash.AddFlash(player, true);
 		}
 		else
 		{
-			Player.MiniTaiko.AddFlash(player, UsingRightHand[player] ? PlayingKeys.GetPlayer(player).RightKa : PlayingKeys.GetPlayer(player).LeftKa);
+			Player.MiniTaiko.AddFlash(player, UsingRightHand[player] ? Settings.PlayingKeys.GetPlayer(player).RightKa : Settings.PlayingKeys.GetPlayer(player).LeftKa);
 			Player.LaneFlash.AddFlash(player, false);
 		}
 
@@ -283,15 +280,15 @@ public static class Playing
 
 		NotesLogic.RollNote(rollingChip, player);
 
-		foreach(KoiotoPlugin plugin in Plugins)
+		foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 			plugin.OnRoll(rollingChip, player);
 
-		PlayLogs[player].ScoreLogs[sectionCount].AddSubScore();
+		Player.PlayLogs[player].ScoreLogs[sectionCount].AddSubScore();
 
 		Chip rollingChip2 = rollingChip;
 		if(rollingChip2.NoteType is Notes.Balloon && rollingChip2.RollCount >= rollingChip2.RollObjective)
 		{
-			foreach(KoiotoPlugin plugin in Plugins)
+			foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 				plugin.OnBrokeBalloon(rollingChip, player);
 			// Clearing RollingChip ends the roll, so later presses are judged as normal notes
 			// again.
@@ -299,8 +296,8 @@ public static class Playing
 			Player.NoteFly.AddNoteFly(player, Notes.DonBig);
 		}
 
-		foreach(KoiotoPlugin plugin in Plugins)
-			plugin.OnChangedSubScore(PlayLogs[player].TotalSubScore, player);
+		foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
+			plugin.OnChangedSubScore(Player.PlayLogs[player].TotalSubScore, player);
 	}
 
 	/// <summary>
@@ -333,11 +330,11 @@ public static class Playing
 
 						ProcessCombo(i, currentSectionPlayer, chipPlayer);
 
-						PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(chipPlayer);
+						Player.PlayLogs[i].JudgeLogs[currentSectionPlayer].AddJudge(chipPlayer);
 
 						NotesLogic.HitNote(chipPlayer);
 
-						foreach(KoiotoPlugin plugin in Plugins)
+						foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 							plugin.OnHitNote(chipPlayer, i);
 					}
 					// ProcessedChip advances only on chips past the window, so the next frame
@@ -355,7 +352,7 @@ public static class Playing
 	static void ProcessCombo(int player, int sectionCount, Chip chip)
 	{
 		Judge judge = chip.Judge;
-		PlayLog playLog = PlayLogs[player];
+		PlayLog playLog = Player.PlayLogs[player];
 
 		if(!judge.IsComboContinuable())
 		{
@@ -377,8 +374,8 @@ public static class Playing
 			Player.NoteFly.AddNoteFly(player, chip.NoteType);
 		}
 
-		foreach(KoiotoPlugin plugin in Plugins)
-			plugin.OnChangedCombo(PlayLogs[player].Combo.NowCombo, player);
+		foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
+			plugin.OnChangedCombo(Player.PlayLogs[player].Combo.NowCombo, player);
 	}
 
 	/// <summary>

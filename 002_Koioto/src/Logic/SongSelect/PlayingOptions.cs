@@ -3,8 +3,7 @@ using System.Drawing;
 using System.IO;
 using Amaoto;
 using Amaoto.GUI;
-using Koioto.Support;
-using Koioto.Support.Bridge;
+using static Koioto.Support.Bridge;
 using Koioto.Support.GUI;
 using Koioto.Theme;
 
@@ -23,6 +22,7 @@ namespace Koioto.Logic.SongSelect {
 
         internal static void ShowDialog() {
             var theme = Koioto.Theme.SongSelect_PlayingOptions;
+            var General = Koioto.Theme.General;
             const int DialogMaxWidth = 1150;
             const int DialogMaxHeight = 875;
 
@@ -43,7 +43,7 @@ namespace Koioto.Logic.SongSelect {
                 General.NormalButtonSize.Height);
             closeButton.Clicked += (sender, e) => {
                 SystemSound.Cancel?.Play(true);
-                DialogManager.Close();
+                Koioto.DialogManager.Close();
             };
 
             // emptyH is what remains under the title and above the close button for the tab
@@ -86,7 +86,7 @@ namespace Koioto.Logic.SongSelect {
             };
 
             // Focus starts on the close button.
-            DialogManager.Add(new Dialog(dialog, true), new GUIFocus(dialog,
+            Koioto.DialogManager.Add(new Support.GUI.Dialog(dialog, true), new GUIFocus(dialog,
                 child: closeButton));
         }
 

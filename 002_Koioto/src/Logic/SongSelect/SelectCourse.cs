@@ -24,7 +24,7 @@ namespace Koioto.Logic.SongSelect
         private Button Next;
         private Button Prev;
 
-        internal (Dialog, DrawPart, DrawPart, DrawPart, DrawPart[]) ShowDialog(int player, Support.SongSelectMetadata metadata)
+        internal (Support.GUI.Dialog, DrawPart, DrawPart, DrawPart, DrawPart[]) ShowDialog(int player, Support.SongSelectMetadata metadata)
         {
             this.Player = player;
             // NowPlayerIndex is 1-based; it matches the player number shown in the description

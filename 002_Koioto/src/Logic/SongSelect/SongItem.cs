@@ -1,7 +1,6 @@
 using Amaoto.GUI;
 using System;
 using Amaoto;
-using Amaoto.Setting.Value;
 using Koioto.Support;
 using System.IO;
 using Koioto.Support.Theme;

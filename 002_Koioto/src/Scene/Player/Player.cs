@@ -11,7 +11,6 @@ using Koioto.Plugin;
 using Koioto.Logic;
 using Koioto.Logic.Player;
 using Koioto.Properties;
-using Koioto.Support.Bridge;
 using DxLibDLL;
 using Koioto.Theme;
 using DrawOrder = Koioto.Logic.DrawOrder;
@@ -473,7 +472,7 @@ public class Player : Amaoto.Scene
             {
                 // SE notes are computed on the new playables before they replace Chips, so a parse
                 // failure leaves the old chart in use.
-                SENotes.CalcSENotes(c2);
+                Logic.Player.SENotes.CalcSENotes(c2);
             }
             Chips = null!;
             Chips = d;
@@ -493,12 +492,12 @@ public class Player : Amaoto.Scene
             Counter.Last().Ended += Playing_Ended;
 
             var n = DX.GetNowHiPerformanceCount() - s;
-            NotificationManager.AddNotification(new Notification(Common.KoiotoSystem,
+            Koioto.NotificationManager.AddNotification(new Support.Notification(Common.KoiotoSystem,
                 string.Format(Message.HotReload, n / 1000.0)));
         }
         catch (Exception)
         {
-            NotificationManager.AddNotification(new Notification(Common.KoiotoSystem,
+            Koioto.NotificationManager.AddNotification(new Support.Notification(Common.KoiotoSystem,
                 Message.HotReloadFailed));
             Chips = c;
         }

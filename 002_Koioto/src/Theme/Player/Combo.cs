@@ -1,7 +1,7 @@
 namespace Koioto.Theme.Player;
 
-using Koioto.Support;
-using Koioto.Support.Theme;
+using global::Koioto.Support;
+using global::Koioto.Support.Theme;
 using System.Drawing;
 using System.Runtime.Versioning;
 

@@ -1,6 +1,6 @@
 namespace Koioto.Theme.Player;
 
-using Koioto.Support.Theme;
+using global::Koioto.Support.Theme;
 using System.Runtime.Versioning;
 
 /// <summary>

@@ -1,6 +1,6 @@
 namespace Koioto.Theme.Result;
 
-using Koioto.Support.Theme;
+using global::Koioto.Support.Theme;
 using Amaoto;
 using System.Drawing;
 using System.Runtime.Versioning;

@@ -1,6 +1,6 @@
 namespace Koioto.Theme.SongPrepare;
 
-using Koioto.Support.Theme;
+using global::Koioto.Support.Theme;
 using Amaoto;
 
 /// <summary>

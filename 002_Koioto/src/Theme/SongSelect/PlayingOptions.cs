@@ -1,6 +1,6 @@
 namespace Koioto.Theme.SongSelect;
 
-using Koioto.Support.Theme;
+using global::Koioto.Support.Theme;
 using Amaoto;
 using System.Drawing;
 using System.Runtime.Versioning;

@@ -1,0 +1,46 @@
+using DiscordRPC;
+
+namespace Koioto.Logic;
+
+/// <summary>
+/// Shows what the player is doing on their Discord profile (Rich Presence). Without a running
+/// Discord client it never connects, and the game carries on.
+/// </summary>
+internal static class DiscordRPC
+{
+    // Placeholder for the ID of the game's application registered with Discord.
+    private const string ApplicationID = "000000000000000000";
+
+    private static DiscordRpcClient Client;
+    private static Timestamps Started;
+
+    internal static void Init()
+    {
+        // Without automatic events, messages from Discord are handled by Update on the game's thread.
+        Client = new DiscordRpcClient(ApplicationID, -1, null, false, null);
+        Client.Initialize();
+        Started = Timestamps.Now;
+    }
+
+    internal static void Update() => Client.Invoke();
+
+    /// <summary>
+    /// Song select, play (song title and courses) and results are shown; other scenes keep the
+    /// last presence.
+    /// </summary>
+    internal static void Presence(Amaoto.Scene scene)
+    {
+        (string Details, string State) presence = scene switch
+        {
+            Scene.SongSelect.SongSelect => (Properties.SongSelect.Title, null),
+            Scene.Player.Player => (Koioto.NowSong?.Info?.Title, string.Join(" / ", Koioto.NowSongCourse)),
+            Scene.Result.Result => (Properties.Result.Title, Koioto.NowSong?.Info?.Title),
+            _ => (null, null),
+        };
+        if (presence.Details == null) return;
+        Client.SetPresence(new RichPresence() { Details = presence.Details, State = presence.State, Timestamps = Started });
+        Koioto.Tracer.Info($"Discord Rich Presence: {presence.Details} {presence.State}");
+    }
+
+    internal static void Dispose() => Client.Dispose();
+}
