@@ -42,7 +42,7 @@ namespace Koioto.Logic {
                 DX.SetWindowSize(max_w, max_h);
                 // Centred along the leftover axis only; in the 1280x720 example the top is (1024 -
                 // 720) / 2 = 152 below the monitor's top.
-                if (max_w < max_h) DX.SetWindowPosition(display.Bounds.X + (screenW - max_w) / 2, display.Bounds.Y);
+                if (max_w < screenW) DX.SetWindowPosition(display.Bounds.X + (screenW - max_w) / 2, display.Bounds.Y);
                 else DX.SetWindowPosition(display.Bounds.X, display.Bounds.Y + (screenH - max_h) / 2);
             }
 
@@ -143,6 +143,10 @@ namespace Koioto.Logic {
                 if (originalIsPortrait) ratio = 1.0 * hasterSideInObjective / longerSideInOriginal;
                 else ratio = 1.0 * longerSideInObjective / longerSideInOriginal;
             }
+
+            // The longer sides alone can overshoot the other side (a 4:3 game on a 16:9 screen), so the
+            // scale is also capped by both sides.
+            ratio = Math.Min(ratio, Math.Min(1.0 * objectiveSize.Width / originalSize.Width, 1.0 * objectiveSize.Height / originalSize.Height));
 
             // Truncation can leave the result a pixel short of the target side.
             return ((int)(originalSize.Width * ratio), (int)(originalSize.Height * ratio));
