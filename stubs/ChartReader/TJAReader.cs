@@ -32,9 +32,8 @@ public class TJAReader : IChartReadable
     public ChartMetadata GetChartInfo(string filePath)
     {
         var (_, courses) = Read(filePath);
-        // Sections come from the first chart in the file; every course has the same songs.
-        var b = courses.Values.First().Blocks.Values.First();
-        var infos = Build(b.Header, b.Lines, []).Infos;
+        // Sections come from the chart in the file with the most of them, so that they cover any course.
+        var infos = courses.Values.SelectMany(c => c.Blocks.Values).Select(b => Build(b.Header, b.Lines, []).Infos).OrderByDescending(i => i.Count).First();
         var dir = Path.GetDirectoryName(Path.GetFullPath(filePath));
         return new ChartMetadata
         {
@@ -202,8 +201,13 @@ public class TJAReader : IChartReadable
                     break;
                 case "#NEXTSONG":
                     var s = arg.Split(',').Select(a => a.Trim()).Concat(["", "", "", ""]).ToArray();
-                    // A #NEXTSONG before the first measure names the first section.
-                    if (chips.Any(c => c.ChipType == Chips.BarLine)) Section(s[0], s[1], s[3]);
+                    // A #NEXTSONG before the first measure names the first section; after it, a bar
+                    // line closes the section at the end of its last measure.
+                    if (chips.Any(c => c.ChipType == Chips.BarLine))
+                    {
+                        Add(Chips.BarLine);
+                        Section(s[0], s[1], s[3]);
+                    }
                     else infos[infos.Count - 1] = [s[0], Subtitle(s[1]), s[3]];
                     break;
             }
@@ -261,6 +265,8 @@ public class TJAReader : IChartReadable
                 pending.Clear();
             }
         }
+        // A bar line closes the last measure too: the section lasts until it.
+        Add(Chips.BarLine);
         return (sections.Select(s => s.OrderBy(c => c.Time).ToList()).ToArray(), infos);
     }
 

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Windows.Forms;
+using DrawPart = Amaoto.GUI.DrawPart;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -86,6 +87,12 @@ internal sealed class Game : TextReader, IDisposable
     {
         Console.SetIn(this);
         Console.SetOut(Output);
+        // As in a new process: DxLib and the game's static state start afresh (a run that threw leaves them set).
+        DxLibDLL.DX.DxLib_End();
+        foreach (var field in typeof(Koioto).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+        {
+            field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        }
         // Program.Run: the game's own start, with its error dialog and the log kept.
         var run = typeof(Koioto).Assembly.GetType("Koioto.Program").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
         Thread = new Thread(() => run.Invoke(null, [args]));
@@ -114,7 +121,7 @@ internal sealed class Game : TextReader, IDisposable
         var end = DateTime.Now.AddSeconds(seconds);
         while (!condition())
         {
-            if (!Thread.IsAlive || DateTime.Now > end) throw new TimeoutException(Printed);
+            if (!Thread.IsAlive || ErrorShown || DateTime.Now > end) throw new TimeoutException(Printed);
             Thread.Sleep(10);
         }
         return this;
@@ -135,10 +142,16 @@ internal sealed class Game : TextReader, IDisposable
         return this;
     }
 
+    /// <summary>
+    /// Waits until the scene is shown and enabled, with no scene change running, and one frame more for
+    /// the rest of its Enable.
+    /// </summary>
     internal Game UntilScene(Func<Amaoto.Scene> scene) =>
-        Until(() => Koioto.Scene != null && Koioto.Scene.Scenes.Contains(scene()) && !Koioto.SceneChanger.IsChangingScene);
+        Until(() => Koioto.Scene != null && Koioto.Scene.Scenes.Contains(scene()) && scene().Enabled && !Koioto.SceneChanger.IsChangingScene).Frames(1);
 
     internal string Printed => Output.ToString();
+
+    internal bool Ended => !Thread.IsAlive;
 
     /// <summary>
     /// The trace log as written so far.
@@ -167,22 +180,45 @@ internal sealed class Game : TextReader, IDisposable
         }
         Assert.NotNull(button);
         button.Invoke(new Action(button.PerformClick));
+        SpinWait.SpinUntil(() => Application.OpenForms.Count == 0, 5000);
     }
 
     private static IEnumerable<Control> Flatten(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(Flatten));
+
+    /// <summary>
+    /// The GUI parts of the dialog that the game's DialogManager shows, depth first.
+    /// </summary>
+    internal static IEnumerable<DrawPart> DialogParts()
+    {
+        var dialog = (Support.GUI.Dialog)typeof(Logic.DialogManager).GetField("Dialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Koioto.DialogManager);
+        return Parts(dialog.Content);
+    }
+
+    private static IEnumerable<DrawPart> Parts(DrawPart p) => new[] { p }.Concat(p.Child.SelectMany(Parts));
+
+    /// <summary>
+    /// Clicks the middle of a GUI part.
+    /// </summary>
+    internal Game Click(DrawPart part) => Press($"click {part.AbsoluteX + part.Width / 2} {part.AbsoluteY + part.Height / 2}");
+
+    /// <summary>
+    /// A dialog form is open while the game runs and no test answers it: the error dialog, the game threw.
+    /// </summary>
+    private bool ErrorShown => Application.OpenForms.Count > 0 && Thread.IsAlive;
 
     public void Dispose()
     {
         Send("quit");
         Lines.CompleteAdding();
-        var ended = Thread.Join(TimeSpan.FromSeconds(30));
+        var ended = !ErrorShown && Thread.Join(TimeSpan.FromSeconds(30));
+        var error = "";
         if (!ended)
         {
-            // The error dialog is open: the game threw.
+            error = string.Join("\n", Application.OpenForms.Cast<Form>().SelectMany(Flatten).Select(c => c.Text));
             Answer("OK");
             Thread.Join();
         }
         Console.SetOut(Stdout);
-        Assert.True(ended, Printed);
+        Assert.True(ended, Printed + error);
     }
 }

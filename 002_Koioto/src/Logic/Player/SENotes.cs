@@ -50,9 +50,9 @@ internal static class SENotes
 				if(chip.IsNote && chip.NoteType <= Notes.Ka)
 				{
 					double bpm = chip.BPM;
-					// Time of one beat in the counter's units; at rate 1 and BPM 120,
-					// 1/120*1000*1000 gives about 8333.
-					double beat = chip.Measure.GetRate() / bpm * 1000 * 1000;
+					// Time of one beat in the counter's units (microseconds); at rate 1 and BPM 120,
+					// 60/120*1000*1000 gives 500000.
+					double beat = chip.Measure.GetRate() * 60 / bpm * 1000 * 1000;
 					double next8BeatTime = beat / 4;
 					double next32BeatTime = beat / 16;
 					Chip? nextNote = Chips.GetNextNote(sectionChips, sectionChips[i], i);
