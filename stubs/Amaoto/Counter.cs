@@ -15,10 +15,9 @@ public class Counter(long begin, long end, long interval = 1, bool loop = false)
     private long value = begin;
     private long BaseValue, Since;
 
-    public long Begin { get; set; } = begin;
-    public long End { get; set; } = end;
-    public long Interval { get; set; } = interval;
-    public bool Loop { get; set; } = loop;
+    private readonly long Begin = begin, Interval = interval;
+    internal bool Loop { get; set; } = loop;
+    public long End { get; } = end;
     public TimerState State { get; private set; }
 
     public event EventHandler Ended;

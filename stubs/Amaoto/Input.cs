@@ -40,8 +40,6 @@ public static class Key
 
     public static bool IsPushing(int key) => Now[key] != 0;
 
-    public static bool IsLeft(int key) => Now[key] == 0 && Before[key] != 0;
-
     /// <summary>
     /// The key's DxLib name without the KEY_INPUT_ prefix, e.g. "F11"; the number when it has none.
     /// </summary>
@@ -56,7 +54,7 @@ public static class KeyList
     public const int SHIFT = DX.KEY_INPUT_LSHIFT, RightShift = DX.KEY_INPUT_RSHIFT;
 }
 
-public enum MouseButton { Left, Right, Middle }
+public enum MouseButton { Left }
 
 public static class Mouse
 {
@@ -73,14 +71,5 @@ public static class Mouse
         (X, Y) = (x, y);
     }
 
-    private static int Mask(MouseButton button) => button switch
-    {
-        MouseButton.Right => DX.MOUSE_INPUT_RIGHT,
-        MouseButton.Middle => DX.MOUSE_INPUT_MIDDLE,
-        _ => DX.MOUSE_INPUT_LEFT,
-    };
-
-    public static bool IsPushed(MouseButton button) => (Now & Mask(button)) != 0 && (Before & Mask(button)) == 0;
-
-    public static bool IsPushing(MouseButton button) => (Now & Mask(button)) != 0;
+    public static bool IsPushed(MouseButton button) => (Now & DX.MOUSE_INPUT_LEFT) != 0 && (Before & DX.MOUSE_INPUT_LEFT) == 0;
 }

@@ -6,7 +6,7 @@ namespace Amaoto;
 public class Sound : IDisposable
 {
     private readonly int ID;
-    private int volume = 100, pan;
+    private int volume = 100;
     private int? NextPan;
     private double? NextSpeed;
 
@@ -19,7 +19,6 @@ public class Sound : IDisposable
 
     public string FileName { get; }
     public bool IsEnable { get; private set; }
-    public bool IsPlaying => DX.CheckSoundMem(ID) == 1;
 
     public double Time
     {
@@ -27,21 +26,10 @@ public class Sound : IDisposable
         set => DX.SetSoundCurrentTime((long)(value * 1000), ID);
     }
 
-    /// <summary>
-    /// 0 when the file does not tell its length.
-    /// </summary>
-    public double Length => Math.Max(DX.GetSoundTotalTime(ID), 0) / 1000.0;
-
     public int Volume
     {
         get => volume;
         set => DX.ChangeVolumeSoundMem((volume = value) * 255 / 100, ID);
-    }
-
-    public int Pan
-    {
-        get => pan;
-        set => DX.ChangePanSoundMem(pan = value, ID);
     }
 
     /// <summary>
@@ -49,7 +37,7 @@ public class Sound : IDisposable
     /// </summary>
     public void Play(bool playFromBegin = true)
     {
-        DX.ChangePanSoundMem(NextPan ?? pan, ID);
+        DX.ChangePanSoundMem(NextPan ?? 0, ID);
         DX.SetFrequencySoundMem(-1, ID);
         if (NextSpeed is { } speed) DX.SetFrequencySoundMem((int)(DX.GetFrequencySoundMem(ID) * speed), ID);
         (NextPan, NextSpeed) = (null, null);

@@ -33,8 +33,6 @@ public class Texture : IDisposable
     public double ScaleX { get; set; } = 1;
     public double ScaleY { get; set; } = 1;
     public double Opacity { get; set; } = 1;
-    /// <summary>Radians, clockwise, around the reference point.</summary>
-    public double Rotation { get; set; }
     public ReferencePoint ReferencePoint { get; set; }
 
     internal double DrawnWidth => TextureSize.Width * ScaleX;
@@ -57,7 +55,7 @@ public class Texture : IDisposable
     {
         var src = rect ?? new Rectangle(Point.Empty, TextureSize);
         var (ax, ay) = Anchor;
-        Render(x, y, src, src.Width * ax, src.Height * ay, ScaleX, ScaleY, Rotation);
+        Render(x, y, src, src.Width * ax, src.Height * ay, ScaleX, ScaleY, 0);
     }
 
     /// <summary>
@@ -106,8 +104,6 @@ public class Movie(string path) : Texture(path)
         get => DX.TellMovieToGraph(ID);
         set => DX.SeekMovieToGraph(ID, (int)value);
     }
-
-    public bool IsPlaying => DX.GetMovieStateToGraph(ID) == 1;
 }
 
 /// <summary>
@@ -129,8 +125,6 @@ public class AnimateTexture
         Counter.Loop = loop;
         Counter.Start();
     }
-
-    public void Stop() => Counter.Stop();
 
     public Texture GetTexture()
     {

@@ -144,7 +144,6 @@ public static partial class DX
     public static int PauseMovieToGraph(int grHandle) => On(Graphs, grHandle, g => g.Movie.Stop());
     public static int SeekMovieToGraph(int grHandle, int time) => On(Graphs, grHandle, g => g.Movie.Seek(time));
     public static int TellMovieToGraph(int grHandle) => Graphs.TryGetValue(grHandle, out var g) ? (int)g.Movie.Position : -1;
-    public static int GetMovieStateToGraph(int grHandle) => Graphs.TryGetValue(grHandle, out var g) ? (g.Movie.Playing ? 1 : 0) : -1;
 
     // A WAV file gets its length and sample rate from its header; other formats play until stopped.
     public static int LoadSoundMem(string fileName)
@@ -171,8 +170,6 @@ public static partial class DX
     public static int PlaySoundMem(int soundHandle, int playType, int topPositionFlag = TRUE) =>
         On(Sounds, soundHandle, s => s.Clip.Play(playType == DX_PLAYTYPE_LOOP, topPositionFlag == TRUE));
     public static int StopSoundMem(int soundHandle) => On(Sounds, soundHandle, s => s.Clip.Stop());
-    public static int CheckSoundMem(int soundHandle) => Sounds.TryGetValue(soundHandle, out var s) ? (s.Clip.Playing ? 1 : 0) : -1;
-    public static long GetSoundTotalTime(int soundHandle) => Sounds.TryGetValue(soundHandle, out var s) ? s.Clip.Length : -1;
     public static long GetSoundCurrentTime(int soundHandle) => Sounds.TryGetValue(soundHandle, out var s) ? (long)s.Clip.Position : -1;
     public static int SetSoundCurrentTime(long time, int soundHandle) => On(Sounds, soundHandle, s => s.Clip.Seek(time));
     public static int ChangeVolumeSoundMem(int volumePal, int soundHandle) => On(Sounds, soundHandle, s => s.Volume = volumePal);

@@ -11,7 +11,7 @@ public static partial class DX
 {
     public const int TRUE = 1, FALSE = 0, DX_SCREEN_BACK = -2, DX_DIRECT3D_11 = 3, DX_MAXIMIZEBUTTON_BEHAVIOR_FULLSCREEN = 1;
     public const int DX_BLENDMODE_NOBLEND = 0, DX_BLENDMODE_ALPHA = 1, DX_PLAYTYPE_BACK = 1, DX_PLAYTYPE_LOOP = 3;
-    public const int DX_GRAPH_FILTER_GAUSS = 1, DX_GRAPH_FILTER_HSB = 5, MOUSE_INPUT_LEFT = 1, MOUSE_INPUT_RIGHT = 2, MOUSE_INPUT_MIDDLE = 4;
+    public const int DX_GRAPH_FILTER_GAUSS = 1, DX_GRAPH_FILTER_HSB = 5, MOUSE_INPUT_LEFT = 1;
 
     private static readonly Stopwatch Clock = Stopwatch.StartNew();
     private static readonly ConcurrentDictionary<string, object> Flags = new();

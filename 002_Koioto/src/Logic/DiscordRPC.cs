@@ -38,9 +38,19 @@ internal static class DiscordRPC
             _ => (null, null),
         };
         if (presence.Details == null) return;
-        Client.SetPresence(new RichPresence() { Details = presence.Details, State = presence.State, Timestamps = Started });
+        Client.SetPresence(new RichPresence() { Details = Fit(presence.Details), State = Fit(presence.State), Timestamps = Started });
         Koioto.Tracer.Info($"Discord Rich Presence: {presence.Details} {presence.State}");
     }
 
     internal static void Dispose() => Client.Dispose();
+
+    /// <summary>
+    /// Discord takes at most 128 bytes of text in a field (and the library throws on more), so a
+    /// long song title is cut.
+    /// </summary>
+    private static string Fit(string text)
+    {
+        while (text != null && System.Text.Encoding.UTF8.GetByteCount(text) > 128) text = text.Substring(0, text.Length - 1);
+        return text;
+    }
 }

@@ -54,7 +54,7 @@ public class CheckBox(Texture uncheckedBox, Texture checkedBox, Texture label, b
 {
     private const int LabelGap = 10;
 
-    public bool Checked { get; set; } = initial;
+    private bool Checked = initial;
 
     public event EventHandler<bool> Switched;
 
