@@ -68,7 +68,7 @@ public class Counter(long begin, long end, long interval = 1, bool loop = false)
             BaseValue -= wraps * span;
             for (var i = 0; i < wraps; i++) Ended?.Invoke(this, EventArgs.Empty);
         }
-        else if (now >= End)
+        else if (now > End || now == End && !Loop)
         {
             value = End;
             State = TimerState.Finished;
