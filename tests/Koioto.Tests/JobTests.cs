@@ -111,6 +111,27 @@ public class JobTests
     }
 
     [Fact]
+    public void LaunchesTheNearestCourseTheChartHas()
+    {
+        // Oni asked of a chart with Easy and Normal: the highest course below it.
+        Game.Prepare();
+        File.WriteAllText(@"Songs/below.tja", Game.Chart.Replace("COURSE:Oni", "COURSE:Normal"));
+        using (var game = new Game(Path.GetFullPath(@"Songs/below.tja")))
+        {
+            game.UntilScene(() => Koioto.Player);
+            Assert.Equal([Courses.Normal], Koioto.NowSongCourse);
+        }
+        // Easy asked of a chart with Oni and Edit: the lowest course above it.
+        Game.Prepare(settings => settings["defaultDifficulty"] = "Easy");
+        File.WriteAllText(@"Songs/above.tja", Game.Chart.Replace("COURSE:Easy", "COURSE:Edit"));
+        using (var game = new Game())
+        {
+            game.UntilScene(() => Koioto.SongSelect).Press("drop " + Path.GetFullPath(@"Songs/above.tja")).UntilScene(() => Koioto.Player);
+            Assert.Equal([Courses.Inner], Koioto.NowSongCourse);
+        }
+    }
+
+    [Fact]
     public void AutoPlaysAChartToTheResults()
     {
         Game.Prepare(Game.AutoPlay);

@@ -15,7 +15,10 @@ namespace Koioto.Logic.SongSelect
         {
             if (s.Type != SelectableType.Chart && s.Type != SelectableType.Dan) return;
             Koioto.NowSong = s;
-            Koioto.NowSongCourse = courses;
+            // A course the chart lacks gives way to the nearest one it has: the highest below it,
+            // else the lowest above it.
+            Koioto.NowSongCourse = courses.Select(c => Enum.GetValues(typeof(Courses)).Cast<Courses>()
+                .Where(h => s.Info[h] != null).OrderBy(h => h > c).ThenBy(h => Math.Abs(h - c)).First()).ToArray();
             // Scene change starts from the mouse position and loads the song through the prepare
             // and loading scenes.
             SceneChange.Change(Mouse.X, Mouse.Y, () => Koioto.InPlayerSongs.LoadProcess(), from, Koioto.Player, [new Scene.SongPrepare.SongPrepare(), Koioto.Loading]);
