@@ -268,8 +268,8 @@ namespace Koioto
 
             InSelectSong.StartProcess();
             // A chart or dan file passed as the first argument is launched straight away with
-            // every player on the default difficulty; any other argument opens the song list as
-            // usual.
+            // every player on the default difficulty (or the nearest one the chart has); any other
+            // argument opens the song list as usual.
             if (Args.Length != 0 && !string.IsNullOrEmpty(Args[0]))
             {
                 var selectable = new SelectableSong(Args[0]);
