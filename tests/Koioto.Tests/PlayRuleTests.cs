@@ -8,7 +8,8 @@ using SE = Koioto.Support.FileReader.SENotes;
 namespace Koioto.Tests;
 
 /// <summary>
-/// The rules of play: judging, picking the note a key hits, combo and scores, per-player settings, SE notes.
+/// The rules of play: judging, picking the note a key hits, combo and scores, per-player settings, SE notes,
+/// auto play's roll hits.
 /// </summary>
 public class PlayRuleTests
 {
@@ -104,5 +105,19 @@ public class PlayRuleTests
             .Select(c => new Chip { Time = c.Item1, NoteType = c.Item2, BPM = 120 }).ToList();
         Logic.Player.SENotes.CalcSENotes(new Playable { Sections = [chips] });
         Assert.Equal(expected, chips[1].SENote);
+    }
+
+    [Fact]
+    public void AutoRollCounterLoopsWhereverATickLands()
+    {
+        // Playing.RollCounter as InPlayerSongs makes it; each tick here lands right on its End.
+        var counter = new Amaoto.Counter(0, 1000000 / 15, 1, true);
+        counter.Start();
+        for (var i = 0; i < 100; i++)
+        {
+            counter.Value = counter.End;
+            counter.Tick();
+            Assert.Equal(Amaoto.TimerState.Running, counter.State);
+        }
     }
 }
