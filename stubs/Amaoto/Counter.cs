@@ -7,7 +7,7 @@ public enum TimerState { Stopped, Running, Finished }
 
 /// <summary>
 /// Value = Begin + elapsed µs / Interval while running, taken at each Tick and kept across
-/// Stop/Start. At End it wraps to Begin when Loop (firing Ended each time), else it stays at End,
+/// Stop/Start. Past End it wraps to Begin when Loop (firing Ended each time), else at End it stays,
 /// becomes Finished and fires Ended once.
 /// </summary>
 public class Counter(long begin, long end, long interval = 1, bool loop = false)
