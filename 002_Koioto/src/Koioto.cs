@@ -388,15 +388,14 @@ namespace Koioto
                     }
                 }
 
+                // Overlay plugins get OnUpdate once per frame, before the scenes update and draw.
+                foreach (var pluginInfo in OverlayPlugin.Plugins)
+                {
+                    pluginInfo.OnUpdate();
+                }
                 foreach (var scene in Scene.Scenes)
                 {
                     scene.Update();
-                    // Overlay plugins get OnUpdate once per scene, between that scene's Update and
-                    // Draw, so they run as many times per frame as there are scenes.
-                    foreach (var pluginInfo in OverlayPlugin.Plugins)
-                    {
-                        pluginInfo.OnUpdate();
-                    }
                     scene.Draw();
                 }
 
