@@ -60,6 +60,14 @@ namespace Koioto.Logic
         /// </summary>
         public Texture Render() => Texture ?? Loading?.GetTexture() ?? Fallback;
 
+        /// <summary>
+        /// Frees the texture made here; the loading animation and the fallback are the caller's.
+        /// </summary>
+        public void Dispose()
+        {
+            if (Texture != Fallback) Texture?.Dispose();
+        }
+
         private Texture Compose(Texture art, Size size)
         {
             var screen = new VirtualScreen(Width, Height);

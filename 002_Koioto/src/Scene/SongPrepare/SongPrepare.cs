@@ -15,6 +15,7 @@ namespace Koioto.Scene.SongPrepare
     private Amaoto.Texture? Title;
     private Amaoto.Texture? SubTitle;
     private AsyncTexture? AlbumArt;
+    private Amaoto.Texture? Fallback;
 
     private FontRender? TitleFont;
     private FontRender? SubTitleFont;
@@ -65,7 +66,7 @@ namespace Koioto.Scene.SongPrepare
       AlbumArtOpacity = new Sequencer();
       AlbumArtOpacity.AddAnimator(new EaseOut(0, 1, 500000)).AddAnimator(new Blank(1, 2000000));
 
-      AlbumArt = new(metadata.AlbumartPath, Koioto.Theme.SongPrepare_SongInfo.AbumArtSize, Koioto.Theme.SongPrepare_SongInfo.AbumArtSize, null, new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "AlbumArt.png")), Koioto.Theme.General.AlbumArtBackgroundColor);
+      AlbumArt = new(metadata.AlbumartPath, Koioto.Theme.SongPrepare_SongInfo.AbumArtSize, Koioto.Theme.SongPrepare_SongInfo.AbumArtSize, null, Fallback = new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "AlbumArt.png")), Koioto.Theme.General.AlbumArtBackgroundColor);
       AlbumArt.Completed += AlbumArt_Loaded;
       // Failure also starts the animation so that the fallback art still appears.
       AlbumArt.Failed += AlbumArt_Loaded;
@@ -82,8 +83,13 @@ namespace Koioto.Scene.SongPrepare
 
     public override void Disable()
     {
+      Koioto.SceneChanger.BeginSceneChangeStart -= SceneChanger_BeginSceneChangeStart;
+
       Title?.Dispose();
       SubTitle?.Dispose();
+      AlbumArt?.Dispose();
+      Fallback?.Dispose();
+      VirtualScreen?.Dispose();
 
       base.Disable();
     }
