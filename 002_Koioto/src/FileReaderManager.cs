@@ -52,8 +52,8 @@ namespace Koioto
             var result = new Playable[courses.Length];
 
             // ToArray reads every course before the loop. Slot i matches courses[i], and i is also
-            // passed to GetPlayer.
-            var players = courses.Select(c => fileReadable.GetPlayable(filePath, c)).ToArray();
+            // passed to GetPlayer. With no reader for the extension every slot stays null.
+            var players = courses.Select(c => fileReadable?.GetPlayable(filePath, c)).ToArray();
 
             for (int i = 0; i < players.Length; i++)
                 result[i] = players[i]?.GetPlayer(i);
