@@ -67,9 +67,8 @@ namespace Koioto.Scene.Player
                 var rs = Koioto.Theme.Player_Score.Sub.GetPlayer(i);
 
                 Support.Util.SetThemeToTexture(Background, rb);
-                // The panel texture is drawn at the origin; its position on screen comes from the
-                // theme values applied just before.
-                Background.Draw(0, 0);
+                // Drawn at the player's position from the theme, with the look just applied.
+                Background.Draw(rb.X, rb.Y);
 
                 {
                     int[] digits = Support.Util.GetDigitsFromLong(NowMainScore[i]);
