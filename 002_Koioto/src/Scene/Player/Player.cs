@@ -624,7 +624,7 @@ public class Player : Amaoto.Scene
             PlayLogs[i].ComboLogs[SectionIndex].Reset();
             PlayLogs[i].ComboLogs[SectionIndex].ResetMaxCombo();
             PlayLogs[i].Combo.Reset();
-            PlayLogs[i].ComboLogs[SectionIndex].ResetMaxCombo();
+            PlayLogs[i].Combo.ResetMaxCombo();
             PlayLogs[i].ScoreLogs[SectionIndex].Reset();
             PlayLogs[i].JudgeLogs[SectionIndex].Reset();
             PlayLogs[i].ReplayLogs[SectionIndex].Reset();

@@ -90,7 +90,7 @@ namespace Koioto.Scene.Player
             {
                 PopOut[i] = new Sequencer();
                 PopOut[i]
-                    .AddAnimator(new Amaoto.Animation.Blank(1, 1000000))
+                    .AddAnimator(new Amaoto.Animation.Blank(0, 1000000))
                     .AddAnimator(new EaseInBack(0, Koioto.Theme.Player_Roll.PoppingDistance, 500000));
             }
 
@@ -114,6 +114,7 @@ namespace Koioto.Scene.Player
         public override void Disable()
         {
             Array.ForEach(RollTex, (t) => t?.Dispose());
+            RollBackground?.Dispose();
 
             IsRolling = null;
             RollTex = null;

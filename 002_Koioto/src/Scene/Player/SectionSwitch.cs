@@ -128,7 +128,7 @@ namespace Koioto.Scene.Player
         {
             if (!Koioto.Player.HasMultipleSections)
             {
-                base.Update();
+                base.Draw();
                 return;
             }
 

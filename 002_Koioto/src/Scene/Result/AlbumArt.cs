@@ -13,20 +13,23 @@ namespace Koioto.Scene.Result
   internal class AlbumArt : Amaoto.Scene
   {
     private AsyncTexture? AlbumArtTexture;
+    private Amaoto.Texture? Fallback;
 
     public override void Enable()
     {
       SongSelectMetadata metadata = Koioto.NowSong.Info;
       Theme.Result.AlbumArt theme = Koioto.Theme.Result_AlbumArt;
 
-      AlbumArtTexture = new(metadata.AlbumartPath, theme.AlbumArtSize.Width, theme.AlbumArtSize.Height, null, new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "AlbumArt.png")), Koioto.Theme.General.AlbumArtBackgroundColor);
+      AlbumArtTexture = new(metadata.AlbumartPath, theme.AlbumArtSize.Width, theme.AlbumArtSize.Height, null, Fallback = new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "AlbumArt.png")), Koioto.Theme.General.AlbumArtBackgroundColor);
 
       base.Enable();
     }
 
     public override void Disable()
     {
+      AlbumArtTexture?.Dispose();
       AlbumArtTexture = null;
+      Fallback?.Dispose();
 
       base.Disable();
     }

@@ -45,6 +45,8 @@ namespace Koioto.Scene.Result
       TitleTexture = null;
       SubTitleTexture?.Dispose();
       SubTitleTexture = null;
+      Panel?.Dispose();
+      Panel = null;
 
       base.Disable();
     }
