@@ -1,3 +1,4 @@
+using System.Reflection;
 using Amaoto.GUI;
 using Koioto.Properties;
 using Koioto.Support.FileReader;
@@ -15,6 +16,18 @@ public class JobTests
     private static string ChartPath => Path.GetFullPath(@"Songs/test.tja");
 
     private static bool Notified(string message) => Koioto.NotificationManager.Notifications.Any(n => n.Message == message);
+
+    /// <summary>
+    /// An overlay counting its OnUpdate and OnDraw calls; not public, so the plug-in loader passes it over.
+    /// </summary>
+    private class FrameCounter : Plugin.KoiotoPlugin
+    {
+        internal int Updates, Draws;
+        public override void OnUpdate() => Updates++;
+        public override void OnDraw() => Draws++;
+    }
+
+    private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     /// <summary>
     /// Songs/Pack (a folder with Folder.json and the charts 10.tja and 2.tja) beside Songs/test.tja, and a
@@ -105,8 +118,15 @@ public class JobTests
         }
         using (var game = new Game())
         {
-            game.UntilScene(() => Koioto.SongSelect).Press("drop " + ChartPath).UntilScene(() => Koioto.Player);
+            game.UntilScene(() => Koioto.SongSelect).Press("drop " + ChartPath)
+                .Until(() => Field(Koioto.SceneChanger, "Now") is Scene.SongPrepare.SongPrepare p && Field(p, "SubTitle") != null);
+            var prepare = Field(Koioto.SceneChanger, "Now");
+            var textures = new[] { "Title", "SubTitle", "Fallback" }.Select(f => (Amaoto.Texture)Field(prepare, f)).Append(((Amaoto.VirtualScreen)Field(prepare, "VirtualScreen")).Texture).ToArray();
+            game.UntilScene(() => Koioto.Player);
             Assert.Equal(ChartPath, Koioto.NowSong.Info.FilePath);
+            // The title card frees what it made and stops listening to scene changes.
+            Assert.All(textures, t => Assert.False(t.IsEnable));
+            Assert.Null(Field(Koioto.SceneChanger, "BeginSceneChangeStart"));
         }
     }
 
@@ -233,9 +253,18 @@ public class JobTests
     {
         Game.Prepare(Game.AutoPlay, "Example.HookPrinter");
         var game = new Game();
+        var counter = new FrameCounter();
+        EventHandler add = (sender, e) => Koioto.OverlayPlugin.Plugins.Add(counter);
         using (game)
         {
-            game.UntilScene(() => Koioto.SongSelect).Press("RETURN").Until(() => Koioto.DialogManager.DialogShowing);
+            // Added on the game's thread at a frame's start: OnUpdate comes once a frame, as OnDraw does.
+            game.UntilScene(() => Koioto.SongSelect);
+            Koioto.WindowFocused += add;
+            game.Press("blur").Press("focus").Frames(10);
+            Koioto.WindowFocused -= add;
+            var draws = counter.Draws;
+            Assert.InRange(counter.Updates, Math.Max(draws, 1), draws + 1);
+            game.Press("RETURN").Until(() => Koioto.DialogManager.DialogShowing);
             game.Press("RIGHT").Press("RETURN").UntilScene(() => Koioto.Result);
         }
         Assert.Equal(["OnEnable", "OnChangedResolution", "OnUpdate", "OnSelectedSong", "OnSongSelect", "OnDraw", "OnChangedSection", "OnPlayer", "OnChangedCombo",

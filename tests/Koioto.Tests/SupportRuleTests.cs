@@ -69,6 +69,7 @@ public class SupportRuleTests
             string Reader(string extension) => Koioto.FileReaderPlugin.GetFileReadable(extension)?.GetType().Name;
             Assert.Equal(("TJAReader", "FirstReader", "SecondReader"), (Reader(".tja"), Reader(".y"), Reader(".z")));
             Assert.Equal((null, null), (Reader(".TJA"), Reader("tja")));
+            Assert.Equal([null], Koioto.FileReaderPlugin.GetPlayables(".TJA", "test.TJA", [Courses.Easy]));
             // The untrusted example is skipped without the trust dialog; the broken file is told of.
             Assert.Empty(Koioto.OverlayPlugin.Plugins);
             game.Until(() => game.Log.Contains("Broken.dll"));
