@@ -389,9 +389,9 @@ namespace Koioto
                 }
 
                 // Overlay plugins get OnUpdate once per frame, before the scenes update and draw.
-                foreach (var pluginInfo in OverlayPlugin.Plugins)
+                foreach (var plugin in OverlayPlugin.Plugins)
                 {
-                    pluginInfo.OnUpdate();
+                    plugin.OnUpdate();
                 }
                 foreach (var scene in Scene.Scenes)
                 {
@@ -540,7 +540,7 @@ namespace Koioto
         /// </summary>
         private static void ProcessSceneChange()
         {
-            var flag = false;
+            var sceneListChanged = false;
             if (AfterScene != null)
             {
                 // Inserting at the old scene's index puts the new scene at the same draw order.
@@ -567,17 +567,17 @@ namespace Koioto
                 {
                     Logic.DiscordRPC.Presence(NowScene);
                 }
-                flag = true;
+                sceneListChanged = true;
             }
             if (BeforeScene != null)
             {
                 Scene.RemoveScene(BeforeScene);
                 Tracer.Info($"シーン {BeforeScene} を削除しました。");
                 BeforeScene = null;
-                flag = true;
+                sceneListChanged = true;
             }
 
-            if (flag)
+            if (sceneListChanged)
             {
                 Tracer.Info("シーンのリスト").Indent();
                 foreach (Amaoto.Scene scene in Scene.Scenes)

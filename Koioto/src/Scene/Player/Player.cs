@@ -298,10 +298,10 @@ public class Player : Amaoto.Scene
                 var chips = Chips[0].Sections[SectionIndex];
                 if (Key.IsPushing(KeyList.CTRL) || Key.IsPushing(KeyList.RightCtrl))
                 {
-                    var t2 = chips.LastOrDefault(c => c.ChipType == Support.FileReader.Chips.BarLine);
-                    if (t2 != null)
+                    var lastBarLine = chips.LastOrDefault(c => c.ChipType == Support.FileReader.Chips.BarLine);
+                    if (lastBarLine != null)
                     {
-                        t = t2.Time;
+                        t = lastBarLine.Time;
                     }
                 }
                 else if (Key.IsPushing(KeyList.SHIFT) || Key.IsPushing(KeyList.RightShift))
@@ -310,23 +310,23 @@ public class Player : Amaoto.Scene
                     // Searches begin from where a running scroll will land, falling back to the
                     // counter value. This lets repeated presses chain. Shift moves up to 8 bar
                     // lines; with fewer left it moves to the last one.
-                    var t2 = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time > (Scroller?.EndPoint ?? counter.Value));
-                    var t3 = t2.Take(n);
-                    var t4 = t3.LastOrDefault();
-                    if (t4 != null)
+                    var barLines = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time > (Scroller?.EndPoint ?? counter.Value));
+                    var nextBarLines = barLines.Take(n);
+                    var barLine = nextBarLines.LastOrDefault();
+                    if (barLine != null)
                     {
-                        t = t4.Time;
+                        t = barLine.Time;
                     }
                 }
                 else
                 {
                     var n = 1;
-                    var t2 = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time > (Scroller?.EndPoint ?? counter.Value));
-                    var t3 = t2.Take(n);
-                    var t4 = t3.LastOrDefault();
-                    if (t4 != null)
+                    var barLines = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time > (Scroller?.EndPoint ?? counter.Value));
+                    var nextBarLines = barLines.Take(n);
+                    var barLine = nextBarLines.LastOrDefault();
+                    if (barLine != null)
                     {
-                        t = t4.Time;
+                        t = barLine.Time;
                     }
                 }
 
@@ -353,23 +353,23 @@ public class Player : Amaoto.Scene
                 else if (Key.IsPushing(KeyList.SHIFT) || Key.IsPushing(KeyList.RightShift))
                 {
                     var n = 8;
-                    var t2 = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time < (Scroller?.EndPoint ?? counter.Value));
+                    var barLines = chips.Where(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time < (Scroller?.EndPoint ?? counter.Value));
                     // The matches are reversed so Take(8) walks backwards from the current
                     // position. The last item taken is the eighth bar line back, or the earliest
                     // when fewer exist.
-                    var t3 = t2.Reverse().Take(n);
-                    var t4 = t3.LastOrDefault();
-                    if (t4 != null)
+                    var previousBarLines = barLines.Reverse().Take(n);
+                    var barLine = previousBarLines.LastOrDefault();
+                    if (barLine != null)
                     {
-                        t = t4.Time;
+                        t = barLine.Time;
                     }
                 }
                 else
                 {
-                    var t2 = Chips[0].Sections[SectionIndex].LastOrDefault(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time < (Scroller?.EndPoint ?? counter.Value));
-                    if (t2 != null)
+                    var barLine = Chips[0].Sections[SectionIndex].LastOrDefault(c => c.ChipType == Support.FileReader.Chips.BarLine && c.Time < (Scroller?.EndPoint ?? counter.Value));
+                    if (barLine != null)
                     {
-                        t = t2.Time;
+                        t = barLine.Time;
                     }
                 }
 
@@ -468,11 +468,11 @@ public class Player : Amaoto.Scene
         try
         {
             var d = Koioto.FileReaderPlugin.GetPlayables(e, p, Koioto.NowSongCourse);
-            foreach (var c2 in d)
+            foreach (var playable in d)
             {
                 // SE notes are computed on the new playables before they replace Chips, so a parse
                 // failure leaves the old chart in use.
-                Logic.Player.SENotes.CalcSENotes(c2);
+                Logic.Player.SENotes.CalcSENotes(playable);
             }
             Chips = null!;
             Chips = d;
@@ -480,14 +480,14 @@ public class Player : Amaoto.Scene
             // new last counter. Otherwise the results transition would stay bound to a discarded
             // counter.
             Counter.Last().Ended -= Playing_Ended;
-            for (var player = 0; player < Koioto.Player.Counter.Length; player++)
+            for (var section = 0; section < Koioto.Player.Counter.Length; section++)
             {
-                var t = Koioto.Player.Chips.Max(d => d.Sections[player].Last());
-                var v = Koioto.Player.Counter[player].Value;
+                var t = Koioto.Player.Chips.Max(d => d.Sections[section].Last());
+                var v = Koioto.Player.Counter[section].Value;
                 // The loop index is used to pick a section. Each counter is rebuilt to end at the
                 // latest chip among all players, and its current position is carried over.
-                Koioto.Player.Counter[player] = new Counter(0, t.Time);
-                Koioto.Player.Counter[player].Value = v;
+                Koioto.Player.Counter[section] = new Counter(0, t.Time);
+                Koioto.Player.Counter[section].Value = v;
             }
             Counter.Last().Ended += Playing_Ended;
 
@@ -560,8 +560,8 @@ public class Player : Amaoto.Scene
         {
             // Drawing and judging resume from the last note before the current position, or from
             // index 0 when none precedes it.
-            var c2 = Chips[i].Sections[SectionIndex].LastOrDefault(c => c.IsNote && c.Time < counter.Value);
-            drawChips[i] = c2 != null ? Chips[i].Sections[SectionIndex].IndexOf(c2) : 0;
+            var lastNote = Chips[i].Sections[SectionIndex].LastOrDefault(c => c.IsNote && c.Time < counter.Value);
+            drawChips[i] = lastNote != null ? Chips[i].Sections[SectionIndex].IndexOf(lastNote) : 0;
         }
 
         // Video and music are seeked and started only when the position is already past their

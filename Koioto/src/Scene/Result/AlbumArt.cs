@@ -45,14 +45,14 @@ namespace Koioto.Scene.Result
 
     public override void Draw()
     {
-      Amaoto.Texture? texture_AlbumArtTexture = AlbumArtTexture?.Render();
+      Amaoto.Texture? texture = AlbumArtTexture?.Render();
 
       var theme = Koioto.Theme.Result_AlbumArt;
-      Util.SetThemeToTexture(texture_AlbumArtTexture, theme.AlbumArtTexture);
+      Util.SetThemeToTexture(texture, theme.AlbumArtTexture);
 
       // Render is expected to return the fallback texture while loading, which is why a non-null
       // result is assumed here.
-      texture_AlbumArtTexture!.Draw(theme.AlbumArtTexture.X, theme.AlbumArtTexture.Y);
+      texture!.Draw(theme.AlbumArtTexture.X, theme.AlbumArtTexture.Y);
 
       base.Draw();
     }
