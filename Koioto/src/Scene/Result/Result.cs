@@ -4,8 +4,8 @@ using Koioto.Properties;
 using Koioto.Support;
 using Amaoto;
 
-using ScriptingDrawOrder = Koioto.Logic.DrawOrder;
-using ScriptingSongSelect = Koioto.Logic.SongSelect;
+using LogicDrawOrder = Koioto.Logic.DrawOrder;
+using LogicSongSelect = Koioto.Logic.SongSelect;
 using Koioto.Support.Theme;
 
 namespace Koioto.Scene.Result
@@ -39,7 +39,7 @@ namespace Koioto.Scene.Result
       AddChildScene(AppBar);
 
       // Must follow every AddChildScene call, since the order is built from ChildScene.
-      DrawOrder = ScriptingDrawOrder.GetDrawOrder(ChildScene, Koioto.OverlayPlugin.Plugins, Koioto.Theme.DrawOrder.Result);
+      DrawOrder = LogicDrawOrder.GetDrawOrder(ChildScene, Koioto.OverlayPlugin.Plugins, Koioto.Theme.DrawOrder.Result);
 
       AppBar.Title = Properties.Result.Title;
       AppBar.BackButtonTexture = new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "GUI\\Icons\\Back.png"));
@@ -54,7 +54,7 @@ namespace Koioto.Scene.Result
       {
         Koioto.SystemSound.Decide?.Play(true);
         // Launches from Result so the scene change leaves this screen for play.
-        ScriptingSongSelect.SongLauncher.Launch(Koioto.NowSong, Koioto.NowSongCourse, Koioto.Result);
+        LogicSongSelect.SongLauncher.Launch(Koioto.NowSong, Koioto.NowSongCourse, Koioto.Result);
       };
 
       base.Enable();

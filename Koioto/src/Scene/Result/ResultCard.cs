@@ -4,7 +4,7 @@ using Amaoto.GUI;
 using Koioto.Support;
 using Koioto.Support.Theme;
 
-using ScriptingUtil = Koioto.Support.Util;
+using SupportUtil = Koioto.Support.Util;
 
 namespace Koioto.Scene.Result
 {
@@ -34,13 +34,13 @@ namespace Koioto.Scene.Result
       var theme = Koioto.Theme.Result_ScorePanel;
 
       InX = new Sequencer();
-      InX.AddAnimator(ScriptingUtil.GetAnimator(theme.AnimationType, theme.InDiffX, 0, theme.InDuration));
+      InX.AddAnimator(SupportUtil.GetAnimator(theme.AnimationType, theme.InDiffX, 0, theme.InDuration));
       InY = new Sequencer();
-      InY.AddAnimator(ScriptingUtil.GetAnimator(theme.AnimationType, theme.InDiffY, 0, theme.InDuration));
+      InY.AddAnimator(SupportUtil.GetAnimator(theme.AnimationType, theme.InDiffY, 0, theme.InDuration));
       InOpacity = new Sequencer();
       // Opacity always fades from 0 to 1, while X and Y move from the theme offsets to 0 over the
       // same duration and curve.
-      InOpacity.AddAnimator(ScriptingUtil.GetAnimator(theme.AnimationType, 0, 1, theme.InDuration));
+      InOpacity.AddAnimator(SupportUtil.GetAnimator(theme.AnimationType, 0, 1, theme.InDuration));
 
       base.Enable();
     }
@@ -64,7 +64,7 @@ namespace Koioto.Scene.Result
       InY?.Update();
       InOpacity?.Update();
 
-      (int x, int y) = ScriptingUtil.GetProperGUIPosition(NormalTexture, GUI);
+      (int x, int y) = SupportUtil.GetProperGUIPosition(NormalTexture, GUI);
       // The animated offset is applied to the GUI position as well, presumably so the hit area
       // follows the drawn card.
       GUI.X = x + (int)InX!.GetAnimation();

@@ -2,7 +2,7 @@ using Amaoto;
 using Koioto.Logic.Result;
 using Koioto.Support;
 
-using ScriptingUtil = Koioto.Support.Util;
+using SupportUtil = Koioto.Support.Util;
 
 namespace Koioto.Scene.Result
 {
@@ -31,8 +31,8 @@ namespace Koioto.Scene.Result
     public override void Update()
     {
       // Repositioned every frame from the theme, which keeps it in step with theme values.
-      Tab.X = (int)Koioto.Theme.Result_ScorePanel.Tab.X;
-      Tab.Y = (int)Koioto.Theme.Result_ScorePanel.Tab.Y;
+      Tab.X = Koioto.Theme.Result_ScorePanel.Tab.X;
+      Tab.Y = Koioto.Theme.Result_ScorePanel.Tab.Y;
 
       // Input is ignored while a dialog is showing.
       Tab.Update(!Koioto.DialogManager.DialogShowing);

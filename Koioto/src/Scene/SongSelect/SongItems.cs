@@ -3,7 +3,7 @@ using Koioto.Logic;
 using Koioto.Logic.SongSelect;
 using Koioto.Support.GUI;
 
-using ScriptingSongSelect = Koioto.Logic.SongSelect;
+using LogicSongSelect = Koioto.Logic.SongSelect;
 
 namespace Koioto.Scene.SongSelect
 {
@@ -14,7 +14,7 @@ namespace Koioto.Scene.SongSelect
   {
     internal SelectableSong? Now { get; private set; }
 
-    private Dictionary<SelectableSong, ScriptingSongSelect.SongItem>? Items;
+    private Dictionary<SelectableSong, LogicSongSelect.SongItem>? Items;
 
     public override void Enable()
     {

@@ -5,8 +5,8 @@ using Koioto.Support;
 using Koioto.Theme;
 using Amaoto;
 
-using ScriptingDrawOrder = Koioto.Logic.DrawOrder;
-using ScriptingSongSelect = Koioto.Logic.SongSelect;
+using LogicDrawOrder = Koioto.Logic.DrawOrder;
+using LogicSongSelect = Koioto.Logic.SongSelect;
 
 namespace Koioto.Scene.SongSelect
 {
@@ -46,21 +46,21 @@ namespace Koioto.Scene.SongSelect
 
       // The draw order is built from ChildScene, so it must run after every AddChildScene call; a
       // child added later would never be drawn.
-      DrawOrder = ScriptingDrawOrder.GetDrawOrder(ChildScene, Koioto.OverlayPlugin.Plugins, Koioto.Theme.DrawOrder.SongSelect);
+      DrawOrder = LogicDrawOrder.GetDrawOrder(ChildScene, Koioto.OverlayPlugin.Plugins, Koioto.Theme.DrawOrder.SongSelect);
 
       AppBar.Title = Properties.SongSelect.Title;
       AppBar.OptionButtonTexture = new Amaoto.Texture(Path.Combine(Bridge.ThemeDir, "GUI\\Icons\\Settings.png"));
       AppBar.OnOptionButtonClicked += (sender, e) =>
       {
         Koioto.SystemSound.Decide?.Play(true);
-        ScriptingSongSelect.PlayingOptions.ShowDialog();
+        LogicSongSelect.PlayingOptions.ShowDialog();
       };
 
       // シーンを有効化
       base.Enable();
 
       // プレビュー関連処理
-      ScriptingSongSelect.SongItem.Init();
+      LogicSongSelect.SongItem.Init();
       // Runs after the scripting song list is initialised so the current song it reports is
       // already set up.
       SongItem.UpdateNowSong();
@@ -70,7 +70,7 @@ namespace Koioto.Scene.SongSelect
     {
       // Torn down before base.Disable so the scripting song list is released while child scenes
       // still exist.
-      ScriptingSongSelect.SongItem.Destroy();
+      LogicSongSelect.SongItem.Destroy();
 
       base.Disable();
     }
