@@ -285,8 +285,7 @@ public static class Playing
 
 		Player.PlayLogs[player].ScoreLogs[sectionCount].AddSubScore();
 
-		Chip rollingChip2 = rollingChip;
-		if(rollingChip2.NoteType is Notes.Balloon && rollingChip2.RollCount >= rollingChip2.RollObjective)
+		if(rollingChip.NoteType is Notes.Balloon && rollingChip.RollCount >= rollingChip.RollObjective)
 		{
 			foreach(KoiotoPlugin plugin in OverlayPlugin.Plugins)
 				plugin.OnBrokeBalloon(rollingChip, player);

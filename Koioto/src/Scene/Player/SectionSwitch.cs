@@ -38,11 +38,11 @@ namespace Koioto.Scene.Player
                 SubtitleX = new Sequencer[Koioto.Settings.Player];
                 for (int i = 0; i < TitleX.Length; i++)
                 {
-                    float startX = lane.Width + ((Point)lane.Base.GetPlayer(i)).X;
-                    float endX = ((Point)lane.Base.GetPlayer(i)).X;
+                    float startX = lane.Width + lane.Base.GetPlayer(i).X;
+                    float endX = lane.Base.GetPlayer(i).X;
 
-                    int stopTitleX = (int)((Point)theme.Title.GetPlayer(i)).X;
-                    int stopSubtitleX = (int)((Point)theme.Subtitle.GetPlayer(i)).X;
+                    int stopTitleX = theme.Title.GetPlayer(i).X;
+                    int stopSubtitleX = theme.Subtitle.GetPlayer(i).X;
                     // Both texts start and end offset by the larger of the two maximum sizes, so
                     // even the widest text begins and ends fully off the lane.
                     int maxSize = theme.TitleMaxSize >= theme.SubtitleMaxSize ? theme.TitleMaxSize : theme.SubtitleMaxSize;
@@ -142,14 +142,14 @@ namespace Koioto.Scene.Player
                     // make one per section.
                     Support.Util.SetThemeToTexture(Titles[Koioto.Player.SectionIndex], current);
                     double x = TitleX[i].GetAnimation();
-                    Titles[Koioto.Player.SectionIndex].Draw(x, ((Point)current).Y);
+                    Titles[Koioto.Player.SectionIndex].Draw(x, current.Y);
                 }
                 if (!SubtitleX[i].IsFinished())
                 {
                     var current = theme.Subtitle.GetPlayer(i);
                     Support.Util.SetThemeToTexture(Subtitles[Koioto.Player.SectionIndex], current);
                     double x = SubtitleX[i].GetAnimation();
-                    Subtitles[Koioto.Player.SectionIndex].Draw(x, ((Point)current).Y);
+                    Subtitles[Koioto.Player.SectionIndex].Draw(x, current.Y);
                 }
             }
 

@@ -117,7 +117,7 @@ namespace Koioto.Scene.Player
         {
             var theme = Koioto.Theme.Player_SongTitle;
             TitleTexture?.Draw(
-                ((Point)theme.Title).X, ((Point)theme.Title).Y);
+                theme.Title.X, theme.Title.Y);
 
             if (Koioto.Player.HasMultipleSections)
             {
@@ -126,7 +126,7 @@ namespace Koioto.Scene.Player
                 // hold and fade-in.
                 SectionTextures[Section].Opacity = Fader.GetAnimation();
                 SectionTextures[Section]?.Draw(
-                    ((Point)theme.Section).X, ((Point)theme.Section).Y);
+                    theme.Section.X, theme.Section.Y);
             }
 
             base.Draw();

@@ -69,14 +69,14 @@ namespace Koioto.Scene.Result
           Support.Util.SetThemeToTexture(TitleTexture, theme.Title);
           // Squeezes the title horizontally so it fits between its X offset and the panel's right
           // edge. For example, a 600 px panel and X = 40 leave 560 px.
-          TitleTexture.ScaleX *= AmaotoUtil.GetProperScaleX(TitleTexture, panelWidth - (int)theme.Title.X);
+          TitleTexture.ScaleX *= AmaotoUtil.GetProperScaleX(TitleTexture, panelWidth - theme.Title.X);
           TitleTexture.Draw(theme.Title.X, theme.Title.Y);
         }
 
         if (SubTitleTexture != null)
         {
           Support.Util.SetThemeToTexture(SubTitleTexture, theme.SubTitle);
-          SubTitleTexture.ScaleX *= AmaotoUtil.GetProperScaleX(SubTitleTexture, panelWidth - (int)theme.SubTitle.X);
+          SubTitleTexture.ScaleX *= AmaotoUtil.GetProperScaleX(SubTitleTexture, panelWidth - theme.SubTitle.X);
           SubTitleTexture.Draw(theme.SubTitle.X, theme.SubTitle.Y);
         }
       });

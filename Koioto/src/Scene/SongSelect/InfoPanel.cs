@@ -68,7 +68,7 @@ namespace Koioto.Scene.SongSelect
       {
         Util.SetThemeToTexture(texture, textTheme);
         // Squeezed to fit between equal margins on both sides of the panel.
-        texture.ScaleX *= AmaotoUtil.GetProperScaleX(texture, theme.PanelSize.Width - (int)textTheme.X * 2);
+        texture.ScaleX *= AmaotoUtil.GetProperScaleX(texture, theme.PanelSize.Width - textTheme.X * 2);
         texture.Draw(theme.Panel.X + textTheme.X, theme.Panel.Y + textTheme.Y);
       }
 
