@@ -1,3 +1,4 @@
+using DxLibDLL;
 using Koioto.Support.FileReader;
 
 namespace Koioto.Support;
@@ -40,7 +41,7 @@ public class Settings
     public Player<PlayingKey> PlayingKeys { get; set; } = new()
     {
         Single = new(),
-        Multiple = [new(), new() { LeftKa = 0x2E, LeftDon = 0x2F, RightDon = 0x31, RightKa = 0x32, SwitchPlayMode = 0x3C }],
+        Multiple = [new(), new() { LeftKa = DX.KEY_INPUT_C, LeftDon = DX.KEY_INPUT_V, RightDon = DX.KEY_INPUT_N, RightKa = DX.KEY_INPUT_M, SwitchPlayMode = DX.KEY_INPUT_F2 }],
     };
 
     public Player<PlayingOption> PlayingOption { get; set; } = new() { Single = new(), Multiple = [new(), new()] };
@@ -103,18 +104,18 @@ public class PlayingOption
 /// </summary>
 public class PlayingKey
 {
-    public int LeftKa { get; set; } = 0x20;
+    public int LeftKa { get; set; } = DX.KEY_INPUT_D;
 
-    public int LeftDon { get; set; } = 0x21;
+    public int LeftDon { get; set; } = DX.KEY_INPUT_F;
 
-    public int RightDon { get; set; } = 0x24;
+    public int RightDon { get; set; } = DX.KEY_INPUT_J;
 
-    public int RightKa { get; set; } = 0x25;
+    public int RightKa { get; set; } = DX.KEY_INPUT_K;
 
     /// <summary>
     /// オートプレイの切り替え。
     /// </summary>
-    public int SwitchPlayMode { get; set; } = 0x3B;
+    public int SwitchPlayMode { get; set; } = DX.KEY_INPUT_F1;
 }
 
 /// <summary>
@@ -122,31 +123,31 @@ public class PlayingKey
 /// </summary>
 public class KeyInput
 {
-    public int FullScreen { get; set; } = 0x57;
+    public int FullScreen { get; set; } = DX.KEY_INPUT_F11;
 
-    public int Start { get; set; } = 0x39;
+    public int Start { get; set; } = DX.KEY_INPUT_SPACE;
 
-    public int Stop { get; set; } = 0x0E;
+    public int Stop { get; set; } = DX.KEY_INPUT_BACK;
 
-    public int NextMeasure { get; set; } = 0xCD;
+    public int NextMeasure { get; set; } = DX.KEY_INPUT_RIGHT;
 
-    public int PrevMeasure { get; set; } = 0xCB;
+    public int PrevMeasure { get; set; } = DX.KEY_INPUT_LEFT;
 
-    public int HotReload { get; set; } = 0x3F;
+    public int HotReload { get; set; } = DX.KEY_INPUT_F5;
 
-    public int Screenshot { get; set; } = 0x58;
+    public int Screenshot { get; set; } = DX.KEY_INPUT_F12;
 
-    public int Decide { get; set; } = 0x1C;
+    public int Decide { get; set; } = DX.KEY_INPUT_RETURN;
 
-    public int Cancel { get; set; } = 0x01;
+    public int Cancel { get; set; } = DX.KEY_INPUT_ESCAPE;
 
-    public int Up { get; set; } = 0xC8;
+    public int Up { get; set; } = DX.KEY_INPUT_UP;
 
-    public int Down { get; set; } = 0xD0;
+    public int Down { get; set; } = DX.KEY_INPUT_DOWN;
 
-    public int Left { get; set; } = 0xCB;
+    public int Left { get; set; } = DX.KEY_INPUT_LEFT;
 
-    public int Right { get; set; } = 0xCD;
+    public int Right { get; set; } = DX.KEY_INPUT_RIGHT;
 }
 
 public class Discord

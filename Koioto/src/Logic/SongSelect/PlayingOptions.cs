@@ -13,12 +13,11 @@ using Util = Koioto.Support.Util;
 namespace Koioto.Logic.SongSelect {
     internal static class PlayingOptions {
         /// <summary>
-        /// Scale 1 makes these 0.1, 10.0 and 0.1, so scroll speed moves in tenths between 0.1 and
-        /// 10.0.
+        /// Scroll speed moves in tenths between 0.1 and 10.0.
         /// </summary>
-        private static readonly decimal ScrollMin = new decimal(1, 0, 0, false, 1);
-        private static readonly decimal ScrollMax = new decimal(100, 0, 0, false, 1);
-        private static readonly decimal ScrollStep = new decimal(1, 0, 0, false, 1);
+        private static readonly decimal ScrollMin = 0.1m;
+        private static readonly decimal ScrollMax = 10.0m;
+        private static readonly decimal ScrollStep = 0.1m;
 
         internal static void ShowDialog() {
             var theme = Koioto.Theme.SongSelect_PlayingOptions;
