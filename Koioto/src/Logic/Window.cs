@@ -69,8 +69,8 @@ namespace Koioto.Logic {
             DX.SetUseDisplayIndex(-1);
 
             // 「設定されたウィンドウサイズをもとに、一番矩形に近いサイズ」を取得
-            double radio = 1d * Settings.WindowHeight / Theme.General.Height;
-            double width = Theme.General.Width * radio;
+            double ratio = 1d * Settings.WindowHeight / Theme.General.Height;
+            double width = Theme.General.Width * ratio;
 
             DX.SetWindowSize((int)width, Settings.WindowHeight);
             // Centres the window on whichever monitor held the old window centre or the mouse.
@@ -130,17 +130,17 @@ namespace Koioto.Logic {
         /// Scales originalSize by one factor so it fits objectiveSize while keeping its ratio.
         /// </summary>
         private static (int, int) GetMaximumSize(Size objectiveSize, Size originalSize) {
-            bool objectiveIsPortrait = objectiveSize.Width >= objectiveSize.Height;
-            bool originalIsPortrait = originalSize.Width >= originalSize.Height;
-            int longerSideInObjective = objectiveIsPortrait ? objectiveSize.Width : objectiveSize.Height;
-            int hasterSideInObjective = objectiveIsPortrait ? objectiveSize.Height : objectiveSize.Width;
-            int longerSideInOriginal = originalIsPortrait ? originalSize.Width : originalSize.Height;
+            bool objectiveIsLandscape = objectiveSize.Width >= objectiveSize.Height;
+            bool originalIsLandscape = originalSize.Width >= originalSize.Height;
+            int longerSideInObjective = objectiveIsLandscape ? objectiveSize.Width : objectiveSize.Height;
+            int shorterSideInObjective = objectiveIsLandscape ? objectiveSize.Height : objectiveSize.Width;
+            int longerSideInOriginal = originalIsLandscape ? originalSize.Width : originalSize.Height;
             double ratio;
-            if (objectiveIsPortrait) {
-                if (originalIsPortrait) ratio = 1.0 * longerSideInObjective / longerSideInOriginal;
-                else ratio = 1.0 * hasterSideInObjective / longerSideInOriginal;
+            if (objectiveIsLandscape) {
+                if (originalIsLandscape) ratio = 1.0 * longerSideInObjective / longerSideInOriginal;
+                else ratio = 1.0 * shorterSideInObjective / longerSideInOriginal;
             } else {
-                if (originalIsPortrait) ratio = 1.0 * hasterSideInObjective / longerSideInOriginal;
+                if (originalIsLandscape) ratio = 1.0 * shorterSideInObjective / longerSideInOriginal;
                 else ratio = 1.0 * longerSideInObjective / longerSideInOriginal;
             }
 
