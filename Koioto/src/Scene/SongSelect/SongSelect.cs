@@ -61,14 +61,14 @@ namespace Koioto.Scene.SongSelect
 
       // プレビュー関連処理
       LogicSongSelect.SongItem.Init();
-      // Runs after the scripting song list is initialised so the current song it reports is
+      // Runs after the logic side's song list is initialised so the current song it reports is
       // already set up.
       SongItem.UpdateNowSong();
     }
 
     public override void Disable()
     {
-      // Torn down before base.Disable so the scripting song list is released while child scenes
+      // Torn down before base.Disable so the logic side's song list is released while child scenes
       // still exist.
       LogicSongSelect.SongItem.Destroy();
 
